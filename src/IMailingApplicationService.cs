@@ -3,8 +3,6 @@ namespace VallaLio.Business.Mailing.Service.MailingContext
     using System;
     using System.Collections.Generic;
 
-    using VallaLio.Seed.Comm;
-
     /// <summary>
     /// Contract for managing contacts, messages, campaigns and deliveries, and for sending them.
     /// </summary>
@@ -51,14 +49,14 @@ namespace VallaLio.Business.Mailing.Service.MailingContext
         /// <summary>
         /// Sends every pending delivery through the given sender.
         /// </summary>
-        void SendPendingDeliveries(IMailSender sender);
+        void SendPendingDeliveries(IMailingSender sender);
 
-        MailCampaignDto SendPendingCampaign(int id, IMailSender sender);
+        MailCampaignDto SendPendingCampaign(int id, IMailingSender sender);
 
         /// <summary>
         /// Returns the campaigns it sent.
         /// </summary>
-        ICollection<MailCampaignDto> SendPendingCampaigns(IMailSender sender);
+        ICollection<MailCampaignDto> SendPendingCampaigns(IMailingSender sender);
 
         ICollection<MailContactDto> GetContactListForApp(string appCode);
 
