@@ -42,6 +42,7 @@ namespace VallaLio.Business.Mailing.Tests
             Assert.Contains("Content-Type: text/html", mail.Data);
             Assert.Contains($"name={Path.GetFileName(file)}", mail.Data);
             Assert.Contains("YXR0YWNoZWQgdGV4dA==", mail.Data);
+            File.Delete(file);
         }
 
         [Fact]

@@ -52,10 +52,7 @@ namespace VallaLio.Seed.Logging
         private void Write(string level, string message, IDictionary<string, string> data)
         {
             var pairs = data == null ? "" : string.Concat(data.Select(d => $" {d.Key}={d.Value}"));
-            lock (this.writer)
-            {
-                this.writer.WriteLine($"{level} {message}{pairs}");
-            }
+            this.writer.WriteLine($"{level} {message}{pairs}");
         }
     }
 }
