@@ -35,7 +35,7 @@ namespace VallaLio.Business.Mailing.Service.MailingContext
             {
                 if (plainBody != null)
                 {
-                    message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(plainBody, null, MediaTypeNames.Text.Plain));
+                    message.AlternateViews.Add(CreateView(plainBody, MediaTypeNames.Text.Plain, null));
                 }
 
                 message.AlternateViews.Add(CreateView(htmlBody, MediaTypeNames.Text.Html, resources));
