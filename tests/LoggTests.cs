@@ -1,17 +1,18 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
-using VallaLio.Business.Mailing.Common;
-using VallaLio.Seed.CodeTable;
-using VallaLio.Seed.Logging;
-using VallaLio.Seed.NLayer.ExceptionHandling;
-using Xunit;
-
 // Tests set the static LoggerFactory.MainLogger, so none run in parallel.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace VallaLio.Business.Mailing.Tests
 {
+    using System;
+    using System.Collections.Generic;
+    using System.IO;
+
+    using VallaLio.Business.Mailing.Common;
+    using VallaLio.Seed.CodeTable;
+    using VallaLio.Seed.Logging;
+    using VallaLio.Seed.NLayer.ExceptionHandling;
+    using Xunit;
+
     public class LoggTests : IDisposable
     {
         private readonly StringWriter output = new StringWriter();

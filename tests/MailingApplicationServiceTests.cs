@@ -1,12 +1,13 @@
-using System;
-using System.Linq;
-using netDumbster.smtp;
-using VallaLio.Business.Mailing.Service.MailingContext;
-using VallaLio.Seed.NLayer.ExceptionHandling;
-using Xunit;
-
 namespace VallaLio.Business.Mailing.Tests
 {
+    using System;
+    using System.Linq;
+
+    using netDumbster.smtp;
+    using VallaLio.Business.Mailing.Service.MailingContext;
+    using VallaLio.Seed.NLayer.ExceptionHandling;
+    using Xunit;
+
     public class MailingApplicationServiceTests : IDisposable
     {
         private readonly SimpleSmtpServer server = SimpleSmtpServer.Start();

@@ -1,12 +1,13 @@
-using System;
-using System.IO;
-using System.Net.Mail;
-using netDumbster.smtp;
-using VallaLio.Business.Mailing.Service.MailingContext;
-using Xunit;
-
 namespace VallaLio.Business.Mailing.Tests
 {
+    using System;
+    using System.IO;
+    using System.Net.Mail;
+
+    using netDumbster.smtp;
+    using VallaLio.Business.Mailing.Service.MailingContext;
+    using Xunit;
+
     public class MailingSenderApplicationServiceTests : IDisposable
     {
         private readonly SimpleSmtpServer server = SimpleSmtpServer.Start();
@@ -31,6 +32,7 @@ namespace VallaLio.Business.Mailing.Tests
 
             this.sender.SendHtmlEmail("Hello", "<b>html body</b>", new[] { "a@to.test" }, "me@from.test",
                 new[] { "c@cc.test" }, new[] { "b@bcc.test" }, new[] { file }, plainBody: "plain body");
+            File.Delete(file);
 
             var mail = Assert.Single(this.server.ReceivedEmail);
             Assert.Equal("Hello", mail.Subject);
@@ -42,7 +44,6 @@ namespace VallaLio.Business.Mailing.Tests
             Assert.Contains("Content-Type: text/html", mail.Data);
             Assert.Contains($"name={Path.GetFileName(file)}", mail.Data);
             Assert.Contains("YXR0YWNoZWQgdGV4dA==", mail.Data);
-            File.Delete(file);
         }
 
         [Fact]
