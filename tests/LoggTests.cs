@@ -59,6 +59,19 @@ namespace VallaLio.Business.Mailing.Tests
         }
 
         [Fact]
+        public void RepeatedReportCodesAreAllLogged()
+        {
+            var ex = new BusinessRulesException("refused", new BusinessReportEntry("Missing", "no contact"), new BusinessReportEntry("Missing", "no address"));
+
+            Logg.Error(ex, new Dictionary<string, string> { ["BusinessReport-Missing"] = "given" });
+            Logg.Error(ex, Operation);
+
+            var text = this.output.ToString();
+            Assert.Contains("refused BusinessReport-Missing=given; no contact; no address", text);
+            Assert.Contains("[OP] SEND: Send mail BusinessReport-Missing=no contact; no address", text);
+        }
+
+        [Fact]
         public void OtherExceptionIsAnError()
         {
             Logg.Error(new InvalidOperationException("broken"), new Dictionary<string, string> { ["id"] = "7" });

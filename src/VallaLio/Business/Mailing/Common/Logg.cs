@@ -57,11 +57,10 @@ namespace VallaLio.Business.Mailing.Common
                     data = new Dictionary<string, string>();
                 }
 
-                // Each report entry becomes a "BusinessReport-{Code}" key. ToDictionary throws if
-                // two entries share a code with different messages, or if a key in data clashes
-                // with one.
+                // Each report entry becomes a "BusinessReport-{Code}" key. Values that share a key,
+                // from repeated codes or a clashing key in data, are joined with "; ".
                 var info = data
-                    .Union(bre.Report.Select(r => new KeyValuePair<string, string>($"BusinessReport-{r.Code}", r.Message))).ToDictionary(x => x.Key, x => x.Value);
+                    .Union(bre.Report.Select(r => new KeyValuePair<string, string>($"BusinessReport-{r.Code}", r.Message))).GroupBy(x => x.Key).ToDictionary(g => g.Key, g => string.Join("; ", g.Select(x => x.Value)));
                 LoggerFactory.MainLogger.Warning($"BusinessRule-{ex.GetType()}: {message}", info);
             }
             else
@@ -89,7 +88,7 @@ namespace VallaLio.Business.Mailing.Common
                 }
 
                 var info = data
-                    .Union(bre.Report.Select(r => new KeyValuePair<string, string>($"BusinessReport-{r.Code}", r.Message))).ToDictionary(x => x.Key, x => x.Value);
+                    .Union(bre.Report.Select(r => new KeyValuePair<string, string>($"BusinessReport-{r.Code}", r.Message))).GroupBy(x => x.Key).ToDictionary(g => g.Key, g => string.Join("; ", g.Select(x => x.Value)));
                 // The operation is appended to the warning text so one entry carries both.
                 LoggerFactory.MainLogger.Warning($"BusinessRule-{ex.GetType()}: {message}\n[OP] {operation.Code}: {operation.Name}", info);
             }
